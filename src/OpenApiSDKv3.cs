@@ -676,7 +676,6 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             {
                 errcode = objReg.Execute(m_objSoapInnerBase, InputData, ref OutputData);
                 OutputData.AbbrParaInf = (cAbbr)dataArray[1];
-                OutputData.AbbrNo = Convert.ToInt16(dataArrayOutIndex[0]);
                 
                 errcode = (int)ConvInnerErr2APPErr(errcode);
 
