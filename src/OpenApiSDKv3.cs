@@ -2412,7 +2412,54 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                                                 object[] objOut
                                              )
         {
-            return -1 ;
+            const string DOCUMENT_SETTING_TBL = "DevPanel_SetAppScreen_SetApplicationDocumentSetting";
+
+            if ("DevPanel_SetAppScreen_SetApplication" == cmd)
+            {
+                // アプリ名は必須
+                if (String.IsNullOrEmpty(((cDevPanelSetAppScreenIPDataForProxy)objIn[0]).AppInfoInner.AppInfo.AppInfoMini.Name))
+                {
+                    return (int)eReturnCode.eReturnCode_ER_PARAMETER;
+                }
+                return (int)eReturnCode.eReturnCode_OK;
+            }
+
+            // テーブル名: DOCUMENT_SETTING_TBL + _FF _FR _SF _SR _SC (未指定の項目は_XX)
+            string[] tokens = { "_FF", "_FR", "_SF", "_SR", "_SC" };
+            if (!cmd.StartsWith(DOCUMENT_SETTING_TBL)
+                || cmd.Length != DOCUMENT_SETTING_TBL.Length + 3 * tokens.Length)
+            {
+                return (int)eReturnCode.eReturnCode_ER_NO_SUPPORT_OPERATION;
+            }
+            cAppInfoProxy proxy = ((cDevPanelSetAppScreenIPDataForProxy)objIn[0]).AppInfoInner.AppInfoProxy;
+            object[] values = { proxy.FaxSetup.FileFormEnum, proxy.FaxSetup.ResolutionFaxEnum,
+                                proxy.ScanSetup.FileFormEnum, proxy.ScanSetup.ResolutionScanEnum, proxy.ScanSetup.ColorEnum };
+            for (int i = 0; i < tokens.Length; i++)
+            {
+                string token = cmd.Substring(DOCUMENT_SETTING_TBL.Length + 3 * i, 3);
+                long value = Convert.ToInt64(values[i]);
+                if ("_XX" == token)
+                {
+                    // 未指定は-1
+                    if (-1 != value)
+                    {
+                        return (int)eReturnCode.eReturnCode_ER_PARAMETER;
+                    }
+                }
+                else if (tokens[i] == token)
+                {
+                    // 指定はNone以外の定義値
+                    if (0 == value || !Enum.IsDefined(values[i].GetType(), values[i]))
+                    {
+                        return (int)eReturnCode.eReturnCode_ER_PARAMETER;
+                    }
+                }
+                else
+                {
+                    return (int)eReturnCode.eReturnCode_ER_NO_SUPPORT_OPERATION;
+                }
+            }
+            return (int)eReturnCode.eReturnCode_OK;
         }
 
         //check_SetupScreen_ExtensionSetting
@@ -2422,7 +2469,26 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                                                         object[] objOut
                                                        )
         {
-            return -1;
+            if ("SetApplicationExtensionSettingParameterCheckTBL" != cmd)
+            {
+                return (int)eReturnCode.eReturnCode_ER_NO_SUPPORT_OPERATION;
+            }
+
+            // 項目数・選択肢数と配列の要素数の一致
+            cSetupScrn scrn = ((cDevPanelSetAppScreenIPData)objIn[0]).AppInfo.SetupScrn;
+            cSetupItem[] items = scrn.SetUpItem ?? new cSetupItem[0];
+            if (scrn.ItemNum != items.Length)
+            {
+                return (int)eReturnCode.eReturnCode_ER_PARAMETER;
+            }
+            foreach (cSetupItem item in items)
+            {
+                if (item.SelectInfo.SelectionNum != (item.SelectInfo.Selection ?? new cSelection[0]).Length)
+                {
+                    return (int)eReturnCode.eReturnCode_ER_PARAMETER;
+                }
+            }
+            return (int)eReturnCode.eReturnCode_OK;
         }
 
 
