@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
@@ -85,7 +84,6 @@ namespace DRADEVIO.OpenApiSDKv3.Inner
             {
                 return (int)eReturnCode.eReturnCode_ER_DECODE;
             }
-            CLogWriter.WriteLog(op + " <- " + answer.Root.ToString(SaveOptions.DisableFormatting));
 
             XElement bodyElem = answer.Root.Element(SOAP_ENV + "Body");
             XElement fault = bodyElem == null ? null : bodyElem.Element(SOAP_ENV + "Fault");

@@ -3,7 +3,7 @@ using System;
 namespace DRADEVIO.OpenApiSDKv3.Outer.Struct
 {
     //----------------------------------------------------------------
-    // <summary>ジョブ・レポートの構造体</summary>
+    // <summary>ジョブ・レポートの構造体とイベント引数</summary>
     //----------------------------------------------------------------
     public enum eComJobType { Print, Copy, Scan, Fax }
 

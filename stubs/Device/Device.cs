@@ -95,12 +95,7 @@ namespace DeviceStandIn
 
         private static XElement Renamed(string name, XElement e)
         {
-            return e == null ? null : new XElement(name, e.Elements());
-        }
-
-        private static DeviceFault Fault(string code, string detail)
-        {
-            return new DeviceFault(code, detail);
+            return new XElement(name, e.Elements());
         }
 
         private XElement Handle(string op, XElement req)
@@ -114,18 +109,18 @@ namespace DeviceStandIn
                     {
                         if ((bool)auth.Element(kind + "Enable") && !accounts.Elements(kind).Any(a => XNode.DeepEquals(a, auth.Element(kind))))
                         {
-                            throw Fault("ER_NOT_REGSTER", kind + " name or password is not registered");
+                            throw new DeviceFault("ER_NOT_REGSTER", kind + " name or password is not registered");
                         }
                     }
                     m_LoggedIn = true;
                     return new XElement("cLoginOPData", new XElement("TrackGUICloseCode", "OK"), new XElement("UserGUICloseCode", "OK"), auth);
                 case "Logout":
-                    if (!m_LoggedIn) throw Fault("ER_INVAILD_OPERATION", "nobody is logged in");
+                    if (!m_LoggedIn) throw new DeviceFault("ER_INVAILD_OPERATION", "nobody is logged in");
                     m_LoggedIn = false;
                     return null;
                 case "Enter_DeviceLock":
                 case "Exit_DeviceLock":
-                    if (m_Locked == (op == "Enter_DeviceLock")) throw Fault("ER_INVAILD_OPERATION", "the panel is already " + (m_Locked ? "locked" : "unlocked"));
+                    if (m_Locked == (op == "Enter_DeviceLock")) throw new DeviceFault("ER_INVAILD_OPERATION", "the panel is already " + (m_Locked ? "locked" : "unlocked"));
                     m_Locked = !m_Locked;
                     return null;
                 case "Regist_Abbr":
@@ -147,11 +142,11 @@ namespace DeviceStandIn
 
             // 状態ファイルの項目を返す(入力があれば番号の一致する項目)
             XElement section = m_State.Element(op);
-            if (section == null) throw Fault("ER_NO_SUPPORT_OPERATION", op + " is not supported");
+            if (section == null) throw new DeviceFault("ER_NO_SUPPORT_OPERATION", op + " is not supported");
             XElement key = req.Elements().FirstOrDefault();
             if (key == null) return section.Elements().First();
             XElement entry = section.Elements().FirstOrDefault(e => e.Elements().First().Value == key.Elements().First().Value);
-            if (entry == null) throw Fault("ER_NONEXISTENT", "no entry " + key.Elements().First().Value);
+            if (entry == null) throw new DeviceFault("ER_NONEXISTENT", "no entry " + key.Elements().First().Value);
             return entry;
         }
 
@@ -171,7 +166,7 @@ namespace DeviceStandIn
             }
             string index = req.Descendants("Index").First().Value;
             XElement app = m_Apps.Elements().FirstOrDefault(a => (string)a.Attribute("Index") == index);
-            if (app == null) throw Fault("ER_NONEXISTENT", "no application " + index);
+            if (app == null) throw new DeviceFault("ER_NONEXISTENT", "no application " + index);
             switch (op)
             {
                 case "DevPanel_SetAppScreen_DocumentSetting":
@@ -194,7 +189,7 @@ namespace DeviceStandIn
                     app.Remove();
                     return null;
             }
-            throw Fault("ER_NO_SUPPORT_OPERATION", op + " is not supported");
+            throw new DeviceFault("ER_NO_SUPPORT_OPERATION", op + " is not supported");
         }
 
         private XElement HandleJob(string op, XElement req)
@@ -204,7 +199,7 @@ namespace DeviceStandIn
             switch (op)
             {
                 case "Set_JobID_Report_SetJobIdNotification":
-                    if (m_JobIdDest != null && !(bool)req.Element("OverWrite")) throw Fault("ER_INVAILD_OPERATION", "a job ID destination is kept");
+                    if (m_JobIdDest != null && !(bool)req.Element("OverWrite")) throw new DeviceFault("ER_INVAILD_OPERATION", "a job ID destination is kept");
                     m_JobIdDest = req;
                     return null;
                 case "Set_JobID_Report_CancelJobIdNotification":
@@ -220,21 +215,21 @@ namespace DeviceStandIn
                 case "Get_Job_Status":
                     string id = req.Descendants("JobID").First().Value;
                     XElement job = jobs.Elements().Concat(history.Elements()).FirstOrDefault(j => j.Descendants("JobID").First().Value == id);
-                    if (job == null) throw Fault("ER_NONEXISTENT", "no job " + id);
+                    if (job == null) throw new DeviceFault("ER_NONEXISTENT", "no job " + id);
                     return new XElement(job.Name, job.Elements());
                 case "Delete_Job":
                     bool capture = req.Element("DeleteFactor").Value == "eDeleteFactor_Capture";
                     long jobId = (long)req.Descendants("JobID").First();
                     XElement[] hits = jobs.Elements().Where(j => (j.Descendants("JobType").First().Value == "Scan") == capture
                                                                 && (jobId == 0 || (long)j.Descendants("JobID").First() == jobId)).ToArray();
-                    if (hits.Length == 0) throw Fault("ER_NONEXISTENT", "no job matches");
+                    if (hits.Length == 0) throw new DeviceFault("ER_NONEXISTENT", "no job matches");
                     foreach (XElement hit in hits)
                     {
                         Finish(hit, "Deleted");
                     }
                     return null;
             }
-            throw Fault("ER_NO_SUPPORT_OPERATION", op + " is not supported");
+            throw new DeviceFault("ER_NO_SUPPORT_OPERATION", op + " is not supported");
         }
 
         private static XElement JobList(string type, string list, XElement from, int count)
