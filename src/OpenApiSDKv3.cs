@@ -395,13 +395,13 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
 
             try
             {
-                // The Logout result code is returned raw, without conversion, and the method
-                // returns true whenever no exception is thrown.
                 errcode = objLogout.Execute(m_objSoapInnerBase);
-                return true;
+                errcode = (int)ConvInnerErr2APPErr(errcode);
+                return DetectReturnBlCode(errcode);
             }
             catch
             {
+                errcode = (int)eComErrorCode.ERR_UNEXP;
                 return false;
             }
         }
@@ -511,9 +511,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             }
             catch
             {
-
-                // errcode still holds the value it had on entry, or the last value assigned before
-                // the throw, so the result depends on the caller's input.
+                errcode = (int)eComErrorCode.ERR_UNEXP;
                 if (errcode == (int)eComErrorCode.OK)
                 {
                     return true;
@@ -540,6 +538,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             }
             catch
             {
+                errcode = (int)eComErrorCode.ERR_UNEXP;
                 if (errcode == (int)eComErrorCode.OK)
                 {
                     return true;
@@ -590,7 +589,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     InputData.Abbr.SendConfiguration.MultiAddressInfo.EmailMode.ToList.To[cnt]
                     = (cTo)Marshal.PtrToStructure(workPtr,
                                                  typeof(cTo));
-                    workPtr = (IntPtr)((int)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.EmailMode.ToList.To[cnt]));
+                    workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.EmailMode.ToList.To[cnt]));
                 }
             }
             // ---FTP
@@ -614,7 +613,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     InputData.Abbr.SendConfiguration.MultiAddressInfo.FtpServerModeList.FtpServerMode[cnt]
                     = (cFtpServerMode)Marshal.PtrToStructure(workPtr,
                                                      typeof(cFtpServerMode));
-                    workPtr = (IntPtr)((int)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.FtpServerModeList.FtpServerMode[cnt]));
+                    workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.FtpServerModeList.FtpServerMode[cnt]));
                 }
             }
             // ---SMB
@@ -638,7 +637,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     InputData.Abbr.SendConfiguration.MultiAddressInfo.SmbModeList.SmbMode[cnt]
                     = (cSmbMode)Marshal.PtrToStructure(workPtr,
                                                  typeof(cSmbMode));
-                    workPtr = (IntPtr)((int)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.SmbModeList.SmbMode[cnt]));
+                    workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.SmbModeList.SmbMode[cnt]));
                 }
             }
             // ---FAX
@@ -662,7 +661,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     InputData.Abbr.SendConfiguration.MultiAddressInfo.FaxMode.PhoneNumberList.PhoneNumber[cnt]
                     = (cPhoneNumber)Marshal.PtrToStructure(workPtr,
                                                      typeof(cPhoneNumber));
-                    workPtr = (IntPtr)((int)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.FaxMode.PhoneNumberList.PhoneNumber[cnt]));
+                    workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.FaxMode.PhoneNumberList.PhoneNumber[cnt]));
                 }
             }
             //OUTPUT Value 退避
@@ -675,7 +674,6 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             try
             {
                 errcode = objReg.Execute(m_objSoapInnerBase, InputData, ref OutputData);
-                OutputData.AbbrParaInf = (cAbbr)dataArray[1];
                 
                 errcode = (int)ConvInnerErr2APPErr(errcode);
 
@@ -1293,8 +1291,8 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             }
             else
             {
-                // AppAddrScrn, SetupItem and SetupScrn are all sized by AppAddrRoot.CategoryNum,
-                // not by their own counts.
+                // AppAddrScrn and SetupRoot.SetupScrn are sized by AppAddrRoot.CategoryNum,
+                // SetupScrn.SetUpItem by SetupScrn.ItemNum.
                 InputData.AppInfo.AppAddrRoot.AppAddrScrn = new cAppAddrScrn[InputData.AppInfo.AppAddrRoot.CategoryNum];
 
                 workPtr = InputData.AppInfo.AppAddrRoot.AppAddrScrnPtr;
@@ -1306,7 +1304,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     InputData.AppInfo.AppAddrRoot.AppAddrScrn[cnt] = new cAppAddrScrn();
                     InputData.AppInfo.AppAddrRoot.AppAddrScrn[cnt] = (cAppAddrScrn)Marshal.PtrToStructure(workPtr,
                                                                                           typeof(cAppAddrScrn));
-                    workPtr = (IntPtr)((int)workPtr + Marshal.SizeOf(InputData.AppInfo.AppAddrRoot.AppAddrScrn[cnt]));
+                    workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.AppInfo.AppAddrRoot.AppAddrScrn[cnt]));
                 }
             }
             // SetupItem
@@ -1317,7 +1315,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             }
             else
             {
-                InputData.AppInfo.SetupScrn.SetUpItem = new cSetupItem[InputData.AppInfo.AppAddrRoot.CategoryNum];
+                InputData.AppInfo.SetupScrn.SetUpItem = new cSetupItem[InputData.AppInfo.SetupScrn.ItemNum];
 
                 workPtr = InputData.AppInfo.SetupScrn.SetUpItemPtr;
 
@@ -1346,11 +1344,11 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                         InputData.AppInfo.SetupScrn.SetUpItem[cnt].SelectInfo.Selection[cnt_t]
                         = (cSelection)Marshal.PtrToStructure(workPtr2,
                                                              typeof(cSelection));
-                        workPtr2 = (IntPtr)((int)workPtr2 + Marshal.SizeOf(InputData.AppInfo.SetupScrn.SetUpItem[cnt].SelectInfo.Selection[cnt_t]));
+                        workPtr2 = (IntPtr)((long)workPtr2 + Marshal.SizeOf(InputData.AppInfo.SetupScrn.SetUpItem[cnt].SelectInfo.Selection[cnt_t]));
 
                     }
 
-                    workPtr = (IntPtr)((int)workPtr + Marshal.SizeOf(InputData.AppInfo.SetupScrn.SetUpItem[cnt]));
+                    workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.AppInfo.SetupScrn.SetUpItem[cnt]));
                 }
             }
             // SetupRoot
@@ -1403,13 +1401,13 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                             = (cSelection)Marshal.PtrToStructure(workPtr2,
                                                                  typeof(cSelection));
 
-                            workPtr2 = (IntPtr)((int)workPtr2 + Marshal.SizeOf(InputData.AppInfo.SetupRoot.SetupScrn[cnt].SetUpItem[cnt_t].SelectInfo.Selection[cnt_tt]));
+                            workPtr2 = (IntPtr)((long)workPtr2 + Marshal.SizeOf(InputData.AppInfo.SetupRoot.SetupScrn[cnt].SetUpItem[cnt_t].SelectInfo.Selection[cnt_tt]));
                         }
 
-                        workPtr1 = (IntPtr)((int)workPtr1 + Marshal.SizeOf(InputData.AppInfo.SetupRoot.SetupScrn[cnt].SetUpItem[cnt_t]));
+                        workPtr1 = (IntPtr)((long)workPtr1 + Marshal.SizeOf(InputData.AppInfo.SetupRoot.SetupScrn[cnt].SetUpItem[cnt_t]));
                     }
 
-                    workPtr = (IntPtr)((int)workPtr + Marshal.SizeOf(InputData.AppInfo.SetupRoot.SetupScrn[cnt]));
+                    workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.AppInfo.SetupRoot.SetupScrn[cnt]));
                 }
             }
 
@@ -1543,9 +1541,10 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
 
                 //Proxy初期化
                 cDevPanelSetAppScreenIPDataForProxy objAppForPy_Tmp = new cDevPanelSetAppScreenIPDataForProxy();
-                // This is the same object as objAppForPy, not a copy, so the -1 rewrites below
-                // also change what is sent to SetApplication.
-                objAppForPy_Tmp = objAppForPy;
+                // A copy of objAppForPy, so the -1 rewrites below reach only the table check,
+                // not what is sent to the device.
+                objAppForPy_Tmp.CreateCondition = objAppForPy.CreateCondition;
+                objAppForPy_Tmp.AppInfoInner = objAppForPy.AppInfoInner;
 
                 //
                 //特殊文字列への対応
@@ -1613,6 +1612,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     debuglog("*** DevPanel_SetAppScreen_SetApplication error[ " + errcode + " ]");
                     return DetectReturnIntCode(ref errcode);
                 }
+                dataArrayApp[1] = objAppForPy.AppInfoInner;
                 OutputData.AppParaInfo = ((cAppInfoInner)dataArrayApp[1]).AppInfo;
 
                 //-----------------------------
@@ -1682,9 +1682,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     // Extension Setting
                     errcode = objExtensionSetting.Execute(m_objSoapInnerBase, ref InputData, ref OutputData);
 
-                    // The extension result is converted only after SetupScrn is copied, and its
-                    // code becomes the method's final result.
-                    OutputData.AppParaInfo.SetupScrn = ((cAppInfo)dataArray[1]).SetupScrn;
+                    // The extension result code becomes the method's final result.
                     errcode = (int)ConvInnerErr2APPErr(errcode);
                 }
 

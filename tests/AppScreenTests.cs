@@ -40,8 +40,13 @@ public class AppScreenTests : DeviceTest
     [Fact]
     public void RegisteredApplications_AreListedRead_AndDeleted()
     {
-        long scan, plain;
-        Assert.Equal(OpenApiSDKv3.Return_OK, Register(ScanApp(), out scan));
+        cDevPanelSetAppScreenOPData registered = new cDevPanelSetAppScreenOPData();
+        Assert.Equal(OpenApiSDKv3.Return_OK, Sdk.DevPanel_SetAppScreen(ScanApp(), ref registered, ref errcode));
+        long scan = registered.Index, plain;
+        // The parameter info is the application as registered, its document settings flagged 1 where given.
+        Assert.Equal("ScanToCloud", registered.AppParaInfo.AppInfoMini.Name);
+        Assert.Equal(new cFaxSetup { FileForm = 1 }, registered.AppParaInfo.FaxSetup);
+        Assert.Equal(new cScanSetup { ResolutionScan = 1, Color = 1 }, registered.AppParaInfo.ScanSetup);
         cDevPanelSetAppScreenIPData other = new cDevPanelSetAppScreenIPData();
         other.AppInfo.AppInfoMini.Name = "Plain";
         Assert.Equal(OpenApiSDKv3.Return_OK, Register(other, out plain));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Xml.Linq;
 using DRADEVIO.OpenApiSDKv3.Outer;
 using DRADEVIO.OpenApiSDKv3.Outer.Struct;
@@ -64,6 +65,8 @@ public class DeviceInfTests : DeviceTest
         Assert.Equal((int)eComErrorCode.OK, errcode);
         Sdk.Get_LastOpenAPIError(ref last);
         Assert.Equal("", last.FaultRequest);
+        Assert.False(Sdk.Logout(ref errcode));
+        Assert.Equal((int)eComErrorCode.ERR_INVAILD_OPERATION, errcode);
     }
 
     [Fact]
@@ -77,18 +80,49 @@ public class DeviceInfTests : DeviceTest
     }
 
     [Fact]
+    public void PanelAndSessionCalls_ThatThrow_GiveErrUnexp()
+    {
+        // Never connected: the call throws before it reaches a device.
+        OpenApiSDKv3 unconnected = new OpenApiSDKv3();
+        int code = (int)eComErrorCode.OK;
+        Assert.False(unconnected.Enter_DeviceLock(new cEnterDeviceLockIPData(), ref code));
+        Assert.Equal((int)eComErrorCode.ERR_UNEXP, code);
+        code = (int)eComErrorCode.OK;
+        Assert.False(unconnected.Exit_DeviceLock(ref code));
+        Assert.Equal((int)eComErrorCode.ERR_UNEXP, code);
+        code = (int)eComErrorCode.OK;
+        Assert.False(unconnected.Logout(ref code));
+        Assert.Equal((int)eComErrorCode.ERR_UNEXP, code);
+    }
+
+    [Fact]
     public void RegistAbbr_GivesEachEntryItsNumber()
     {
         cRegistAbbrIPData input = new cRegistAbbrIPData();
         input.Abbr.Name = "Sales";
         input.Abbr.SendConfiguration.MultiAddressInfo.EmailMode.ToList.To = new[] { new cTo { Address = "sales@example.com" } };
         input.Abbr.SendConfiguration.MultiAddressInfo.EmailMode.ToList.ArraySize = 1;
-        cRegistAbbrOPData first = new cRegistAbbrOPData(), second = new cRegistAbbrOPData();
+        cRegistAbbrOPData first = new cRegistAbbrOPData();
         Assert.Equal(OpenApiSDKv3.Return_OK, Sdk.Regist_Abbr(input, ref first, ref errcode));
+        Assert.Equal(1, first.AbbrNo);
+
+        // An output still holding earlier values gets only what the device answered.
+        cRegistAbbrOPData second = new cRegistAbbrOPData { AbbrNo = 1, AbbrParaInf = input.Abbr };
         input.Abbr.Name = "Support";
         Assert.Equal(OpenApiSDKv3.Return_OK, Sdk.Regist_Abbr(input, ref second, ref errcode));
-        Assert.Equal(1, first.AbbrNo);
-        Assert.Equal(2, second.AbbrNo);
+        Assert.Equal(new cRegistAbbrOPData { AbbrNo = 2 }, second);
+
+        // Addresses handed over by pointer, read back to back.
+        int size = Marshal.SizeOf<cTo>();
+        IntPtr to = Marshal.AllocHGlobal(2 * size);
+        Marshal.StructureToPtr(new cTo { Address = "a@example.com" }, to, false);
+        Marshal.StructureToPtr(new cTo { Address = "b@example.com" }, to + size, false);
+        cRegistAbbrIPData byPointer = new cRegistAbbrIPData();
+        byPointer.Abbr.SendConfiguration.MultiAddressInfo.EmailMode.ToList.ToPtr = to;
+        byPointer.Abbr.SendConfiguration.MultiAddressInfo.EmailMode.ToList.ArraySize = 2;
+        Assert.Equal(OpenApiSDKv3.Return_OK, Sdk.Regist_Abbr(byPointer, ref second, ref errcode));
+        Assert.Equal(3, second.AbbrNo);
+        Marshal.FreeHGlobal(to);
     }
 
     [Fact]
