@@ -664,13 +664,6 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     workPtr = (IntPtr)((long)workPtr + Marshal.SizeOf(InputData.Abbr.SendConfiguration.MultiAddressInfo.FaxMode.PhoneNumberList.PhoneNumber[cnt]));
                 }
             }
-            //OUTPUT Value 退避
-            // 出力データテンポラリ作成                 
-            //----------------------------------------------------------------
-            object[] dataArray = { InputData, OutputData.AbbrParaInf };
-            // 出力データテンポラリ作成        
-            object[] dataArrayOutIndex = { OutputData.AbbrNo };
-            //----------------------------------------------------------------
             try
             {
                 errcode = objReg.Execute(m_objSoapInnerBase, InputData, ref OutputData);
@@ -1676,9 +1669,6 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 if (eAppInfoFirstScreen.eAppInfoFirstScreen_None != InputData.AppInfo.FirstScreen
                     && 0 == InputData.AppInfo.SetupScrn.InfoGetType)
                 {
-                    // Outputパラメータテンポラリ作成
-                    dataArray[1] = (object)OutputData.AppParaInfo;
-
                     // Extension Setting
                     errcode = objExtensionSetting.Execute(m_objSoapInnerBase, ref InputData, ref OutputData);
 
