@@ -672,7 +672,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
 
                 // For a list whose returned parameter-info size is 1, the caller's input size is
                 // copied back. This applies on success or a format-only error.
-                if (1 == errcode
+                if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                 {
                     // Email TO NONE
@@ -970,7 +970,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             {
                 errcode = objGetAppScreen.Execute(m_objSoapInnerBase, ref InputData, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
-                if (1 == errcode
+                if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                 {
                     // The parameter-info size mirrors the returned list size, so both describe the
@@ -1025,7 +1025,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
 
                 errcode = (int)ConvInnerErr2APPErr(errcode);
 
-                if (1 == errcode
+                if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                 {
                     // Both slots take the same inner AppInfo. The value part and the parameter
@@ -1067,7 +1067,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 errcode = objAppScrnApplicationDocumentSetting.Execute(m_objSoapInnerBase, ref InputData, ref objAppForPy);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
 
-                if (1 == errcode
+                if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                 {
                     dataArrayTmp[0] = objAppForPy.AppInnerInfo;
@@ -1163,7 +1163,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     errcode = objAppScrnApplicationExtensionSetting.Execute(m_objSoapInnerBase, ref InputData, ref objAppForPy);
                     errcode = (int)ConvInnerErr2APPErr(errcode);
 
-                    if (1 == errcode
+                    if ((int)eComErrorCode.OK == errcode
                         || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                     {
                         dataArray[0] = objAppForPy.AppInnerInfo.AppInfo;
@@ -1600,7 +1600,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 //----------------------------------------------------------------
                 errcode = objSetAppScreen.Execute(m_objSoapInnerBase, ref objAppForPy, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
-                if (1 != errcode)
+                if ((int)eComErrorCode.OK != errcode)
                 {
                     debuglog("*** DevPanel_SetAppScreen_SetApplication error[ " + errcode + " ]");
                     return DetectReturnIntCode(ref errcode);
@@ -1628,7 +1628,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 // Scan,Fax Format,Resolutionのみ対応
                 errcode = objDocumentSetting.Execute(m_objSoapInnerBase, strTBL, ref objAppForPy, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
-                if (1 != errcode)
+                if ((int)eComErrorCode.OK != errcode)
                 {
                     debuglog("*** DevPanel_SetAppScreen_SetApplicationDocumentSetting error[ " + errcode + " ]");
                     return DetectReturnIntCode(ref errcode);
@@ -1702,7 +1702,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
 
                 errcode = objGetAppScreen.Execute(m_objSoapInnerBase, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
-                if (1 == errcode
+                if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                 {
                     // The parameter part mirrors the returned function set on success or a
@@ -2179,15 +2179,15 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 case -12:
                     return (eComErrorCode)40;
 
-                case -13:
-                    return (eComErrorCode)6;
+                case (int)eReturnCode.eReturnCode_ER_PARAMETER:
+                    return eComErrorCode.ERR_PARA;
 
                 case -14:
                     return (eComErrorCode)11;
 
                 // -15 is the one inner code that callers treat as usable output. It becomes
                 // ERR_COM_RSP_FORMAT, which DetectReturnIntCode then turns into Return_OKPARA.
-                case -15:
+                case (int)eReturnCode.eReturnCode_ER_RSP_FORMAT:
                     return eComErrorCode.ERR_COM_RSP_FORMAT;
 
                 case -16:
