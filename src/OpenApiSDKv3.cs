@@ -758,11 +758,11 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                                             ref int errcode
                                        )
         {
-            SoapInterface.Get_Network_Setting objGetInterface = new SoapInterface.Get_Network_Setting();
+            SoapInterface.Get_Network_Setting objGetNetworkSetting = new SoapInterface.Get_Network_Setting();
 
             try
             {
-                errcode = objGetInterface.Execute(m_objSoapInnerBase, ref OutputData);
+                errcode = objGetNetworkSetting.Execute(m_objSoapInnerBase, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
                 bool blret = DetectReturnBlCode(errcode);
                 if (blret)
@@ -789,11 +789,11 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                                         ref int errcode
                                         )
         {
-            SoapInterface.Get_ControllerInf objGetInterface = new SoapInterface.Get_ControllerInf();
+            SoapInterface.Get_ControllerInf objGetControllerInf = new SoapInterface.Get_ControllerInf();
 
             try
             {
-                errcode = objGetInterface.Execute(m_objSoapInnerBase, ref OutputData);
+                errcode = objGetControllerInf.Execute(m_objSoapInnerBase, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
                 bool blret = DetectReturnBlCode(errcode);
                 if (blret)
@@ -1695,12 +1695,12 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                                         ref int errcode
                                         )
         {
-            SoapInterface.Get_SupportFunction objGetAppScreen = new SoapInterface.Get_SupportFunction();
+            SoapInterface.Get_SupportFunction objGetSupportFunction = new SoapInterface.Get_SupportFunction();
 
             try
             {
 
-                errcode = objGetAppScreen.Execute(m_objSoapInnerBase, ref OutputData);
+                errcode = objGetSupportFunction.Execute(m_objSoapInnerBase, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
                 if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
