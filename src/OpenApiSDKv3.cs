@@ -1005,17 +1005,8 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 objAppScrnApplicationExtensionSetting = new SoapInterface.DevPanel_GetAppScreen_GetApplicationExtensionSetting();
 
             //----------------------------------------------------------------
-            // 出力データテンポラリ作成
-            object[] dataArrayIn = { InputData };
-
-            // 出力データテンポラリ作成                 
-            object[] dataArray = { OutputData.AppInfo, OutputData.AppInfoParaInf };
-
             // 出力データプロキシ変数生成
             cDevPanelGetAppScreenOPDataForProxy objAppForPy = new cDevPanelGetAppScreenOPDataForProxy();
-
-            // 出力データテンポラリ作成        
-            object[] dataArrayTmp = { objAppForPy.AppInnerInfo, objAppForPy.AppInnerParaInf };
             //----------------------------------------------------------------
             try
             {
@@ -1028,16 +1019,14 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                 {
-                    // Both slots take the same inner AppInfo. The value part and the parameter
-                    // part of the output are therefore filled from one response.
-                    dataArrayTmp[0] = objAppForPy.AppInnerInfo;
-                    dataArrayTmp[1] = objAppForPy.AppInnerInfo;
-                    OutputData.AppInfo = ((cAppInfoInner)dataArrayTmp[0]).AppInfo;
-                    OutputData.AppInfoParaInf = ((cAppInfoInner)dataArrayTmp[1]).AppInfo;
+                    // The value part and the parameter part of the output are both filled from
+                    // the one inner AppInfo of the response.
+                    OutputData.AppInfo = objAppForPy.AppInnerInfo.AppInfo;
+                    OutputData.AppInfoParaInf = objAppForPy.AppInnerInfo.AppInfo;
 
                     // The proxy flag maps true to txApp and false to None. No other first-screen
                     // value can come back from here.
-                    if (true == ((cAppInfoInner)dataArrayTmp[0]).AppInfoProxy.FirstScreenFlag)
+                    if (true == objAppForPy.AppInnerInfo.AppInfoProxy.FirstScreenFlag)
                     {
                         OutputData.AppInfo.FirstScreen = eAppInfoFirstScreen.eAppInfoFirstScreen_txApp;
                     }
@@ -1046,7 +1035,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                         OutputData.AppInfo.FirstScreen = eAppInfoFirstScreen.eAppInfoFirstScreen_None;
                     }
                     
-                    if (true == ((cAppInfoInner)dataArrayTmp[1]).AppInfoProxy.FirstScreenFlag)
+                    if (true == objAppForPy.AppInnerInfo.AppInfoProxy.FirstScreenFlag)
                     {
                         OutputData.AppInfoParaInf.FirstScreen = eAppInfoFirstScreen.eAppInfoFirstScreen_txApp;
                     }
@@ -1070,20 +1059,18 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 if ((int)eComErrorCode.OK == errcode
                     || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                 {
-                    dataArrayTmp[0] = objAppForPy.AppInnerInfo;
-                    dataArrayTmp[1] = objAppForPy.AppInnerInfo;
-                    OutputData.AppInfo.FaxSetup = ((cAppInfoInner)dataArrayTmp[0]).AppInfo.FaxSetup;
-                    OutputData.AppInfoParaInf.FaxSetup = ((cAppInfoInner)dataArrayTmp[1]).AppInfo.FaxSetup;
+                    OutputData.AppInfo.FaxSetup = objAppForPy.AppInnerInfo.AppInfo.FaxSetup;
+                    OutputData.AppInfoParaInf.FaxSetup = objAppForPy.AppInnerInfo.AppInfo.FaxSetup;
 
-                    OutputData.AppInfo.ScanSetup = ((cAppInfoInner)dataArrayTmp[0]).AppInfo.ScanSetup;
-                    OutputData.AppInfoParaInf.ScanSetup = ((cAppInfoInner)dataArrayTmp[1]).AppInfo.ScanSetup;
+                    OutputData.AppInfo.ScanSetup = objAppForPy.AppInnerInfo.AppInfo.ScanSetup;
+                    OutputData.AppInfoParaInf.ScanSetup = objAppForPy.AppInnerInfo.AppInfo.ScanSetup;
                     // Fax Format
                     OutputData.AppInfo.FaxSetup.FileForm
-                    = (long)((cAppInfoInner)dataArrayTmp[0]).AppInfoProxy.FaxSetup.FileFormEnum;
+                    = (long)objAppForPy.AppInnerInfo.AppInfoProxy.FaxSetup.FileFormEnum;
                     // For the parameter part, each Default field becomes 1 when the device
                     // returned a value and 0 when it returned None.
                     if (eEnumFaxFileFormatDefault.eEnumFaxFileFormatDefault_None
-                        != ((cAppInfoInner)dataArrayTmp[1]).AppInfoProxy.FaxSetup.FileFormEnum)
+                        != objAppForPy.AppInnerInfo.AppInfoProxy.FaxSetup.FileFormEnum)
                     {
                         OutputData.AppInfoParaInf.FaxSetup.FileForm = 1;
                     }
@@ -1093,9 +1080,9 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     }
                     // Fax Resolution
                     OutputData.AppInfo.FaxSetup.ResolutionFax
-                    = (long)((cAppInfoInner)dataArrayTmp[0]).AppInfoProxy.FaxSetup.ResolutionFaxEnum;
+                    = (long)objAppForPy.AppInnerInfo.AppInfoProxy.FaxSetup.ResolutionFaxEnum;
                     if (eEnumFaxDefault.eEnumFaxDefault_None
-                        != ((cAppInfoInner)dataArrayTmp[1]).AppInfoProxy.FaxSetup.ResolutionFaxEnum)
+                        != objAppForPy.AppInnerInfo.AppInfoProxy.FaxSetup.ResolutionFaxEnum)
                     {
                         OutputData.AppInfoParaInf.FaxSetup.ResolutionFax = 1;
                     }
@@ -1105,9 +1092,9 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     }
                     // Scan Format
                     OutputData.AppInfo.ScanSetup.FileForm
-                    = (long)((cAppInfoInner)dataArrayTmp[0]).AppInfoProxy.ScanSetup.FileFormEnum;
+                    = (long)objAppForPy.AppInnerInfo.AppInfoProxy.ScanSetup.FileFormEnum;
                     if (eEnumFileFormatDefault.eEnumFileFormatDefault_None
-                        != ((cAppInfoInner)dataArrayTmp[1]).AppInfoProxy.ScanSetup.FileFormEnum)
+                        != objAppForPy.AppInnerInfo.AppInfoProxy.ScanSetup.FileFormEnum)
                     {
                         OutputData.AppInfoParaInf.ScanSetup.FileForm = 1;
                     }
@@ -1117,9 +1104,9 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     }
                     // Scan Resolution
                     OutputData.AppInfo.ScanSetup.ResolutionScan
-                    = (long)((cAppInfoInner)dataArrayTmp[0]).AppInfoProxy.ScanSetup.ResolutionScanEnum;
+                    = (long)objAppForPy.AppInnerInfo.AppInfoProxy.ScanSetup.ResolutionScanEnum;
                     if (eEnumDefault.eEnumDefault_None
-                        != ((cAppInfoInner)dataArrayTmp[1]).AppInfoProxy.ScanSetup.ResolutionScanEnum)
+                        != objAppForPy.AppInnerInfo.AppInfoProxy.ScanSetup.ResolutionScanEnum)
                     {
                         OutputData.AppInfoParaInf.ScanSetup.ResolutionScan = 1;
                     }
@@ -1129,9 +1116,9 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     }
                     // Scan Color
                     OutputData.AppInfo.ScanSetup.Color
-                    = (long)((cAppInfoInner)dataArrayTmp[0]).AppInfoProxy.ScanSetup.ColorEnum;
+                    = (long)objAppForPy.AppInnerInfo.AppInfoProxy.ScanSetup.ColorEnum;
                     if (eEnumColorModeDefault.eEnumColorModeDefault_None
-                        != ((cAppInfoInner)dataArrayTmp[1]).AppInfoProxy.ScanSetup.ColorEnum)
+                        != objAppForPy.AppInnerInfo.AppInfoProxy.ScanSetup.ColorEnum)
                     {
                         OutputData.AppInfoParaInf.ScanSetup.Color = 1;
                     }
@@ -1158,20 +1145,16 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 {
                     //----------------------------------------------------------------
                     // 操作パネル設定の取得
-                    dataArray[0] = OutputData.AppInfo;
-                    dataArray[1] = OutputData.AppInfoParaInf;
                     errcode = objAppScrnApplicationExtensionSetting.Execute(m_objSoapInnerBase, ref InputData, ref objAppForPy);
                     errcode = (int)ConvInnerErr2APPErr(errcode);
 
                     if ((int)eComErrorCode.OK == errcode
                         || (int)eComErrorCode.ERR_COM_RSP_FORMAT == errcode)
                     {
-                        dataArray[0] = objAppForPy.AppInnerInfo.AppInfo;
-                        dataArray[1] = objAppForPy.AppInnerInfo.AppInfo;
                         OutputData.AppInfo.SetupScrn
-                        = ((cAppInfo)dataArray[0]).SetupScrn;
+                        = objAppForPy.AppInnerInfo.AppInfo.SetupScrn;
                         OutputData.AppInfoParaInf.SetupScrn
-                        = ((cAppInfo)dataArray[1]).SetupScrn;
+                        = objAppForPy.AppInnerInfo.AppInfo.SetupScrn;
                     }
                     else
                     {

@@ -76,6 +76,5 @@ namespace DRADEVIO.OpenApiSDKv3.Inner
     public class cDevPanelGetAppScreenOPDataForProxy
     {
         public cAppInfoInner AppInnerInfo;
-        public cAppInfoInner AppInnerParaInf;
     }
 }
