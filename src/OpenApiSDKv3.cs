@@ -1409,7 +1409,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             //Common
             //Fax ユーザBoxへ送信時のファイル形式
             if (false == ChangeValue_APP2Proxy((objAppForPy.AppInfoInner.AppInfoProxy.FaxSetup.FileFormEnum),
-                                               (long)(InputData.AppInfo.FaxSetup.FileForm),
+                                               InputData.AppInfo.FaxSetup.FileForm,
                                                ref tmp))
             {
                 debuglog("    [ERR_PARA]SetApplicationDocumentSetting    DocumentSettingInfo.Fax.FileFormat.Default");
@@ -1423,7 +1423,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
 
             //Fax 解像度
             if (false == ChangeValue_APP2Proxy((objAppForPy.AppInfoInner.AppInfoProxy.FaxSetup.ResolutionFaxEnum),
-                                                (long)(InputData.AppInfo.FaxSetup.ResolutionFax),
+                                                InputData.AppInfo.FaxSetup.ResolutionFax,
                                                 ref tmp))
             {
                 debuglog("    [ERR_PARA]SetApplicationDocumentSetting    DocumentSettingInfo.Fax.ResolutionFax.Default");
@@ -1437,7 +1437,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
 
             //Scr ユーザBoxへ送信時のファイル形式
             if (false == ChangeValue_APP2Proxy((objAppForPy.AppInfoInner.AppInfoProxy.ScanSetup.FileFormEnum),
-                                               (long)(InputData.AppInfo.ScanSetup.FileForm),
+                                               InputData.AppInfo.ScanSetup.FileForm,
                                                ref tmp))
             {
                 debuglog("    [ERR_PARA]SetApplicationDocumentSetting    DocumentSettingInfo.Scan.FileForm.Default");
@@ -1450,7 +1450,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             }
             //Scr 解像度
             if (false == ChangeValue_APP2Proxy((objAppForPy.AppInfoInner.AppInfoProxy.ScanSetup.ResolutionScanEnum),
-                                                (long)(InputData.AppInfo.ScanSetup.ResolutionScan),
+                                                InputData.AppInfo.ScanSetup.ResolutionScan,
                                                 ref tmp))
             {
                 debuglog("    [ERR_PARA]SetApplicationDocumentSetting    DocumentSettingInfo.Scan.ResolutionScan.Default");
@@ -1463,7 +1463,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
             }
             //Scr カラーモード
             if (false == ChangeValue_APP2Proxy((objAppForPy.AppInfoInner.AppInfoProxy.ScanSetup.ColorEnum),
-                                               (long)(InputData.AppInfo.ScanSetup.Color),
+                                               InputData.AppInfo.ScanSetup.Color,
                                                ref tmp))
             {
                 debuglog("    [ERR_PARA]SetApplicationDocumentSetting    DocumentSettingInfo.Scan.ColorMode.Default");
@@ -1588,8 +1588,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     debuglog("*** DevPanel_SetAppScreen_SetApplication error[ " + errcode + " ]");
                     return DetectReturnIntCode(ref errcode);
                 }
-                dataArrayApp[1] = objAppForPy.AppInfoInner;
-                OutputData.AppParaInfo = ((cAppInfoInner)dataArrayApp[1]).AppInfo;
+                OutputData.AppParaInfo = objAppForPy.AppInfoInner.AppInfo;
 
                 //-----------------------------
                 //Index取得
@@ -1602,10 +1601,6 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 objAppForPy.AppInfoInner.AppInfoProxy.AppInfoMini.Index = ulIndex;
 
 
-                // Outputパラメータテンポラリ作成(判定用のため、全要素を該当の変数に入れておくこと)
-                dataArray[0] = InputData;
-                dataArrayApp[0] = objAppForPy;
-
                 //--------------------------
                 // ドキュメント設定
                 // Scan,Fax Format,Resolutionのみ対応
@@ -1616,32 +1611,32 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                     debuglog("*** DevPanel_SetAppScreen_SetApplicationDocumentSetting error[ " + errcode + " ]");
                     return DetectReturnIntCode(ref errcode);
                 }
-                OutputData.AppParaInfo.FaxSetup = ((cAppInfoInner)dataArrayApp[1]).AppInfo.FaxSetup;
-                OutputData.AppParaInfo.ScanSetup = ((cAppInfoInner)dataArrayApp[1]).AppInfo.ScanSetup;
+                OutputData.AppParaInfo.FaxSetup = objAppForPy.AppInfoInner.AppInfo.FaxSetup;
+                OutputData.AppParaInfo.ScanSetup = objAppForPy.AppInfoInner.AppInfo.ScanSetup;
                 // Fields the device returned are flagged 1 in the parameter info. Fields left as
                 // None keep whatever the earlier copy held.
                 if (eEnumFaxFileFormatDefault.eEnumFaxFileFormatDefault_None
-                    != ((cAppInfoInner)dataArrayApp[1]).AppInfoProxy.FaxSetup.FileFormEnum)
+                    != objAppForPy.AppInfoInner.AppInfoProxy.FaxSetup.FileFormEnum)
                 {
                     OutputData.AppParaInfo.FaxSetup.FileForm = 1;
                 }
                 if (eEnumFaxDefault.eEnumFaxDefault_None
-                    != ((cAppInfoInner)dataArrayApp[1]).AppInfoProxy.FaxSetup.ResolutionFaxEnum)
+                    != objAppForPy.AppInfoInner.AppInfoProxy.FaxSetup.ResolutionFaxEnum)
                 {
                     OutputData.AppParaInfo.FaxSetup.ResolutionFax = 1;
                 }
                 if (eEnumFileFormatDefault.eEnumFileFormatDefault_None
-                    != ((cAppInfoInner)dataArrayApp[1]).AppInfoProxy.ScanSetup.FileFormEnum)
+                    != objAppForPy.AppInfoInner.AppInfoProxy.ScanSetup.FileFormEnum)
                 {
                     OutputData.AppParaInfo.ScanSetup.FileForm = 1;
                 }
                 if (eEnumDefault.eEnumDefault_None
-                    != ((cAppInfoInner)dataArrayApp[1]).AppInfoProxy.ScanSetup.ResolutionScanEnum)
+                    != objAppForPy.AppInfoInner.AppInfoProxy.ScanSetup.ResolutionScanEnum)
                 {
                     OutputData.AppParaInfo.ScanSetup.ResolutionScan = 1;
                 }
                 if (eEnumColorModeDefault.eEnumColorModeDefault_None
-                    != ((cAppInfoInner)dataArrayApp[1]).AppInfoProxy.ScanSetup.ColorEnum)
+                    != objAppForPy.AppInfoInner.AppInfoProxy.ScanSetup.ColorEnum)
                 {
                     OutputData.AppParaInfo.ScanSetup.Color = 1;
                 }
