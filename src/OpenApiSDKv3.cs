@@ -364,8 +364,7 @@ namespace DRADEVIO.OpenApiSDKv3.Outer
                 OutputData.LoginAuthInf.User.Password = "";
                 errcode = objLogin.Execute(m_objSoapInnerBase, tLoginInf, ref OutputData);
                 errcode = (int)ConvInnerErr2APPErr(errcode);
-                bool blret = DetectReturnBlCode(errcode);
-                return blret;
+                return DetectReturnBlCode(errcode);
             }
             catch(Exception e)
             {
